@@ -102,6 +102,8 @@ public interface INotificationObserver {
 }
 
 namespace ZALLABEX {
+    using torbetor.services.notification;
+    
     [System.Runtime.Serialization.DataContractAttribute(Namespace="http://Torbetor.Services.Notification")]
     public enum FaultKind {
         
