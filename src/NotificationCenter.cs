@@ -4,12 +4,16 @@ namespace ZALLABEX {
     using System.Linq;
     using System.ServiceModel;
     using System.Text.RegularExpressions;
+    using System.Threading;
     using torbetor.services.notification;
     
     [ServiceBehavior(InstanceContextMode=InstanceContextMode.Single, ConcurrencyMode=ConcurrencyMode.Multiple)]
     public class NotificationCenter : INotificationCenter {
         
         private readonly List<ObserverInfo> observers = new List<ObserverInfo>();
+        
+        // Runs the timeouts while the center is started; null while it is stopped.
+        private Timer timer;
         
         public bool IsAlive() {
             return true;
@@ -105,19 +109,32 @@ namespace ZALLABEX {
         }
         
         public void StartV2() {
-            throw new NotImplementedException();
+            lock (observers) {
+                if (timer == null) {
+                    timer = new Timer(Expire, null, 1000, 1000);
+                }
+            }
         }
         
         public void StopV2() {
-            throw new NotImplementedException();
+            lock (observers) {
+                if (timer != null) {
+                    timer.Dispose();
+                    timer = null;
+                }
+            }
         }
         
         public void ResetV2() {
-            throw new NotImplementedException();
+            lock (observers) {
+                observers.Clear();
+            }
         }
         
         public bool IsStartedV2() {
-            throw new NotImplementedException();
+            lock (observers) {
+                return timer != null;
+            }
         }
         
         public void PostNotification(string _Name, string _Key, string _Sender, Entry[] _Info) {
@@ -125,11 +142,11 @@ namespace ZALLABEX {
         }
         
         public void PostNotificationV2(string NotificationName, string NotificationKey, string Sender, Entry[] Info) {
-            throw new NotImplementedException();
+            Deliver(o => o.NotificationName == NotificationName && Regex.IsMatch(NotificationKey, o.KeyPattern), NotificationName, NotificationKey, Sender, Info);
         }
         
         public void AddressNotificationV2(Guid[] Ids, string NotificationName, string NotificationKey, string Sender, Entry[] Info) {
-            throw new NotImplementedException();
+            Deliver(o => Ids.Contains(o.Id), NotificationName, NotificationKey, Sender, Info);
         }
         
         private static FaultException<NCFault> Fault(FaultKind kind, string message) {
@@ -163,6 +180,49 @@ namespace ZALLABEX {
             if (observers.RemoveAll(o => IsSame(o.Observer, id, name, pattern, address)) == 0) {
                 throw Fault(FaultKind.BadParametersException, "No such observer: " + name + " " + pattern);
             }
+        }
+        
+        private void Deliver(Func<ObserverDescriptionV2, bool> match, string name, string key, string sender, Entry[] info) {
+            ObserverInfo[] found;
+            lock (observers) {
+                if (timer == null) {
+                    throw Fault(FaultKind.StateException, "The notification center is stopped");
+                }
+                found = Find(match);
+            }
+            foreach (var observer in found) {
+                var factory = new ChannelFactory<INotificationObserver>(new BasicHttpBinding(), observer.Observer.ObserverAddress);
+                try {
+                    factory.CreateChannel().Notify(name, key, sender, info);
+                    lock (observers) {
+                        observer.LastUse = DateTime.UtcNow;
+                        observer.ErrorSince = null;
+                        observer.LastError = null;
+                    }
+                }
+                catch (Exception e) {
+                    lock (observers) {
+                        observer.ErrorSince = observer.ErrorSince ?? DateTime.UtcNow;
+                        observer.LastError = e.Message;
+                    }
+                }
+                finally {
+                    factory.Abort();
+                }
+            }
+        }
+        
+        private void Expire(object state) {
+            var now = DateTime.UtcNow;
+            lock (observers) {
+                observers.RemoveAll(o => IsOver(o.Observer.TimeoutOnUnuseInSec, now - o.LastUse)
+                    || (o.ErrorSince.HasValue && IsOver(o.Observer.TimeoutOnErrorInSec, now - o.ErrorSince.Value)));
+            }
+        }
+        
+        // A timeout of 0 or less never expires.
+        private static bool IsOver(long timeoutInSec, TimeSpan age) {
+            return timeoutInSec > 0 && age.TotalSeconds > timeoutInSec;
         }
         
         private void ChangeAddress(Func<ObserverDescriptionV2, bool> match, string address) {

@@ -12,6 +12,7 @@ namespace ZALLABEX {
             var host = new ServiceHost(center);
             host.AddServiceEndpoint(typeof(INotificationCenter), new BasicHttpBinding(), address);
             host.Open();
+            center.StartV2();
             return host;
         }
         

@@ -1,9 +1,11 @@
 namespace ZALLABEX {
     using System;
+    using System.Collections.Generic;
     using System.Linq;
     using System.Net;
     using System.Net.Sockets;
     using System.ServiceModel;
+    using System.Threading;
     using torbetor.services.notification;
     using Xunit;
     
@@ -96,9 +98,95 @@ namespace ZALLABEX {
             Assert.Empty(center.ListObserversV2(null, null));
         }
         
+        [Fact]
+        public void PostingReachesOnlyMatchingObservers() {
+            using (RecordingObserver a = new RecordingObserver(), b = new RecordingObserver()) {
+                center.AddObserverV2("news", "^a", a.Address, 0, 0);
+                center.AddObserverV2("news", "^b", b.Address, 0, 0);
+                center.PostNotificationV2("news", "apple", "tester", new[] { new Entry { Key = "k", Value = "v" }, new Entry { Key = "x", Value = "y" } });
+                center.PostNotification("news", "banana", "v1", new Entry[0]);
+                center.PostNotificationV2("other", "apple", "tester", new Entry[0]);
+                Assert.Equal(new[] { "news apple tester k=v,x=y" }, a.Received);
+                Assert.Equal(new[] { "news banana v1 " }, b.Received);
+            }
+        }
+        
+        [Fact]
+        public void AddressingReachesOnlyTheGivenIds() {
+            using (RecordingObserver a = new RecordingObserver(), b = new RecordingObserver()) {
+                Guid one = Guid.NewGuid(), two = Guid.NewGuid();
+                center.AddAddressableObserverV2(one, "news", "^a", a.Address, 0, 0);
+                center.AddAddressableObserverV2(two, "news", "^a", b.Address, 0, 0);
+                center.AddressNotificationV2(new[] { one }, "news", "zebra", "tester", new[] { new Entry { Key = "k", Value = "v" } });
+                Assert.Equal(new[] { "news zebra tester k=v" }, a.Received);
+                Assert.Empty(b.Received);
+            }
+        }
+        
+        [Fact]
+        public void StopStartAndReset() {
+            using (var a = new RecordingObserver()) {
+                center.AddAddressableObserverV2(Guid.NewGuid(), "news", "^a", a.Address, 0, 0);
+                Assert.True(center.IsStartedV2());
+                center.StopV2();
+                Assert.False(center.IsStartedV2());
+                AssertFault(FaultKind.StateException, () => center.PostNotificationV2("news", "apple", "tester", new Entry[0]));
+                AssertFault(FaultKind.StateException, () => center.AddressNotificationV2(new Guid[0], "news", "apple", "tester", new Entry[0]));
+                center.StartV2();
+                center.PostNotificationV2("news", "apple", "tester", new Entry[0]);
+                Assert.Single(a.Received);
+                center.ResetV2();
+                Assert.Empty(center.ListObserversV2(null, null));
+            }
+        }
+        
+        [Fact]
+        public void UnusedAndFailingObserversExpire() {
+            var closed = FreeAddress("Closed");
+            center.AddObserverV2("news", "^a", "http://localhost:1/unused", 1, 0);
+            center.AddObserverV2("news", "^b", closed, 0, 1);
+            center.AddObserverV2("news", "^c", "http://localhost:1/forever", 0, 0);
+            center.PostNotificationV2("news", "banana", "tester", new Entry[0]);
+            var failing = center.GetObserverInfoV2("news", "^b").Single();
+            Assert.NotNull(failing.ErrorSince);
+            Assert.NotNull(failing.LastError);
+            for (var i = 0; i < 50 && center.ListObserversV2(null, null).Length > 1; i++) {
+                Thread.Sleep(100);
+            }
+            Assert.Equal("^c", center.ListObserversV2(null, null).Single().KeyPattern);
+        }
+        
         internal static void AssertFault(FaultKind kind, Action call) {
             var fault = Assert.Throws<FaultException<NCFault>>(call);
             Assert.Equal(kind, fault.Detail.Kind);
+        }
+        
+        [ServiceBehavior(InstanceContextMode=InstanceContextMode.Single)]
+        public class RecordingObserver : global::INotificationObserver, IDisposable {
+            
+            public readonly List<string> Received = new List<string>();
+            public readonly string Address = FreeAddress("Observer");
+            private readonly ServiceHost host;
+            
+            public RecordingObserver() {
+                host = new ServiceHost(this);
+                host.AddServiceEndpoint(typeof(global::INotificationObserver), new BasicHttpBinding(), Address);
+                host.Open();
+            }
+            
+            public bool IsAlive() {
+                return true;
+            }
+            
+            public void Notify(string _Name, string _Key, string _Sender, Entry[] _Info) {
+                lock (Received) {
+                    Received.Add(_Name + " " + _Key + " " + _Sender + " " + string.Join(",", _Info.Select(e => e.Key + "=" + e.Value)));
+                }
+            }
+            
+            public void Dispose() {
+                host.Close();
+            }
         }
     }
 }
