@@ -156,6 +156,12 @@ namespace ZALLABEX {
             Assert.Equal("^c", center.ListObserversV2(null, null).Single().KeyPattern);
         }
         
+        [Fact]
+        public void ExampleIsNotifiedAndLeaves() {
+            Assert.Equal(0, Example.Program.Main(new[] { address, FreeAddress("Example"), "news", "today", "Hello" }));
+            Assert.Empty(center.ListObserversV2(null, null));
+        }
+        
         internal static void AssertFault(FaultKind kind, Action call) {
             var fault = Assert.Throws<FaultException<NCFault>>(call);
             Assert.Equal(kind, fault.Detail.Kind);
